@@ -550,7 +550,7 @@ public partial class Form1 : Form
                             if (percentage > (0.95f))
                             {
                                 DownLoadSizeText.Text = "解压资源中......" + string.Format("{0:P}", 0.99f);
-                                DownLoadBar.Value = (int)(percentage * 100);
+                                DownLoadBar.Value = 99;
                             }
                             else
                             {
