@@ -57,6 +57,13 @@ public partial class Form1 : Form
     {
         // 获取所需的 DLL 的程序集名称
         var assemblyName = new System.Reflection.AssemblyName(args.Name).Name;
+        // 已加载的程序集直接返回，同一个库只加载一份
+        foreach (var loaded in AppDomain.CurrentDomain.GetAssemblies())
+        {
+            if (loaded.GetName().Name == assemblyName)
+                return loaded;
+        }
+
         var resourceName =
             $"{System.Reflection.MethodBase.GetCurrentMethod()?.DeclaringType?.Namespace}.res.lib.{assemblyName}.dll";
 
