@@ -86,7 +86,7 @@ public class FileServer
         }
         catch (Exception e)
         {
-            Console.WriteLine(e.Message); // 客户端提前断开 (GetInfo 只读取长度)
+            Console.WriteLine(e.Message); // the client went away early (GetInfo reads the length only)
         }
         finally
         {
@@ -113,6 +113,11 @@ public class FileServer
         using (ZipArchive archive = ZipFile.Open(zip, ZipArchiveMode.Create))
         {
             string folder = Path.GetFullPath(args[2]).TrimEnd('/') + "/";
+            foreach (string directory in Directory.GetDirectories(folder, "*", SearchOption.AllDirectories))
+            {
+                archive.CreateEntry(directory.Substring(folder.Length) + "/"); // the updater makes a folder from its own entry
+            }
+
             foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
             {
                 archive.CreateEntryFromFile(file, file.Substring(folder.Length));
