@@ -28,8 +28,6 @@ public class FileServer
         new Thread(Serve) { IsBackground = true }.Start();
     }
 
-    public void Stop() => listener.Close();
-
     private void Serve()
     {
         while (true)

@@ -69,8 +69,9 @@ public sealed class Form1Tests : IDisposable
             }
         }
 
-        File.WriteAllBytes(Path.Combine(ServerRoot, "exam", "FireFightingExam.zip"), bytes.ToArray());
-        return bytes.ToArray();
+        byte[] package = bytes.ToArray();
+        File.WriteAllBytes(Path.Combine(ServerRoot, "exam", "FireFightingExam.zip"), package);
+        return package;
     }
 
     private static void Register(string runPath, string version)
@@ -80,12 +81,11 @@ public sealed class Form1Tests : IDisposable
         key.SetValue("Version", version);
     }
 
-    private Form1 Open()
+    private void Open()
     {
         form = new Form1();
         form.Show();
         Application.DoEvents();
-        return form;
     }
 
     private T Get<T>(string name) =>
