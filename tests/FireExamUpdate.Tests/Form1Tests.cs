@@ -215,9 +215,12 @@ public sealed class Form1Tests : IDisposable
         Assert.Equal("开始学习", Get<Label>("DownTipsText").Text);
         Registry.CurrentUser.DeleteSubKeyTree(KeyPath); // the exam program writes it anew
         Click("BtnDownLoad");
-        Until(() => Registry.CurrentUser.OpenSubKey(KeyPath)?.GetValue("RunPath") as string == dir,
-            "the exam program did not record its RunPath");
-        Assert.Equal("1.0.1", Registry.CurrentUser.OpenSubKey(KeyPath).GetValue("Version"));
+        Until(() =>
+        {
+            // closed each time: Mono keeps the values an open key read, even once another process writes them
+            using RegistryKey key = Registry.CurrentUser.OpenSubKey(KeyPath);
+            return key?.GetValue("RunPath") as string == dir && key.GetValue("Version") as string == "1.0.1";
+        }, "the exam program did not record its RunPath and Version");
     }
 
     [Fact]
