@@ -303,8 +303,8 @@ public partial class Form1 : Form
                     DeleteOldFile();
                 }
 
-                // 下载完成后进行解压
-                Decompression(localExamPath);
+                // 下载完成后在界面线程上进行解压
+                this.Invoke(new Action(() => Decompression(localExamPath)));
             }
             catch (Exception)
             {

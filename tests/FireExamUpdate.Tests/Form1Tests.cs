@@ -32,6 +32,7 @@ public sealed class Form1Tests : IDisposable
         Directory.CreateDirectory(dir);
         Registry.CurrentUser.DeleteSubKeyTree(KeyPath, false);
         lock (Server.Requests) Server.Requests.Clear();
+        Control.CheckForIllegalCrossThreadCalls = true; // as under a debugger on Windows
     }
 
     public void Dispose()
