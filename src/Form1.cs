@@ -306,8 +306,18 @@ public partial class Form1 : Form
                 // 下载完成后在界面线程上进行解压
                 this.Invoke(new Action(() => Decompression(localExamPath)));
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                // 窗口关闭时线程被中止，不再提示
+                if (!shouldStop)
+                {
+                    this.Invoke(new Action(() =>
+                    {
+                        System.Windows.Forms.MessageBox.Show(ex.ToString(), "错误",
+                            System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                        System.Windows.Forms.Application.Exit();
+                    }));
+                }
             }
         });
 

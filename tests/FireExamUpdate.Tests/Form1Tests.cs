@@ -25,6 +25,8 @@ public sealed class Form1Tests : IDisposable
     private readonly string parent = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
     private readonly string dir;
     private Form1 form;
+    private System.Windows.Forms.Timer dismiss;
+    private bool errorShown;
 
     public Form1Tests()
     {
@@ -39,6 +41,7 @@ public sealed class Form1Tests : IDisposable
     {
         form?.Close(); // stops a download that did not end
         form?.Dispose();
+        dismiss?.Dispose();
         Registry.CurrentUser.DeleteSubKeyTree(KeyPath, false);
         Directory.Delete(parent, true);
     }
@@ -86,6 +89,16 @@ public sealed class Form1Tests : IDisposable
     {
         form = new Form1();
         form.Show();
+        // answers OK to the error box, whose modal loop the test's pumping runs inside
+        dismiss = new System.Windows.Forms.Timer { Interval = 100, Enabled = true };
+        dismiss.Tick += (s, e) =>
+        {
+            foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Text == "错误").ToArray())
+            {
+                errorShown = true;
+                box.DialogResult = DialogResult.OK;
+            }
+        };
         Application.DoEvents();
     }
 
@@ -202,6 +215,18 @@ public sealed class Form1Tests : IDisposable
         Assert.Equal(new string('e', 3000), File.ReadAllText(Path.Combine(dir, "FireFightingExam.exe")));
         Assert.Equal(new[] { "/exam/FireFightingExam.zip bytes=100-" },
             Server.Requests.Where(r => r.EndsWith("-")).ToArray());
+    }
+
+    [Fact]
+    public void AFailedUpdateShowsTheErrorAndCloses()
+    {
+        Serve("1.0.1");
+        File.WriteAllText(Path.Combine(ServerRoot, "exam", "FireFightingExam.zip"), "not a zip");
+        Register(dir, "1.0.0");
+        File.WriteAllText(Path.Combine(dir, "FireFightingExam.exe"), "old");
+        Open();
+        Click("BtnDownLoad");
+        Until(() => errorShown && !form.Visible, "no error shown");
     }
 
     [Fact]
