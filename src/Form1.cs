@@ -351,9 +351,12 @@ public partial class Form1 : Form
                     using (HttpResponseMessage response =
                            client.GetAsync(fileUrl, HttpCompletionOption.ResponseHeadersRead).Result)
                     {
-                        // 检查请求是否成功，如果是 416 错误，可能文件已经下载完成
+                        // 检查请求是否成功，如果是 416 错误且已下载部分与服务器文件大小一致，文件已经下载完成
                         if (response.StatusCode == HttpStatusCode.RequestedRangeNotSatisfiable)
                         {
+                            downloadComplete = response.Content.Headers.ContentRange?.Length == existingFileSize;
+                            if (downloadComplete)
+                                continue;
                             throw new Exception("请求的范围不在可用范围内，请检查已下载部分的大小与服务器文件大小是否匹配。");
                         }
 

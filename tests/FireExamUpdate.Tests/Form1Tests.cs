@@ -204,16 +204,19 @@ public sealed class Form1Tests : IDisposable
         Assert.False(Directory.Exists(Path.Combine(dir, "MonoBleedingEdge")));
     }
 
-    [Fact]
-    public void APartialPackageIsResumedWithARangeRequest()
+    [Theory]
+    [InlineData(100)] // continued from byte 100
+    [InlineData(-1)] // the whole package, left by a run whose extraction failed: 416, extracted as it is
+    public void APackageLeftOnDiskIsResumedWithARangeRequest(int kept)
     {
         byte[] package = Serve("1.0.1", "FireFightingExam.exe", new string('e', 3000), "Exam/", "", "Exam/q.txt", "q");
+        kept = kept < 0 ? package.Length : kept;
         Register(dir, "1.0.0");
-        File.WriteAllBytes(Path.Combine(dir, "FireFightingExam_1.0.1.zip"), package.Take(100).ToArray());
+        File.WriteAllBytes(Path.Combine(dir, "FireFightingExam_1.0.1.zip"), package.Take(kept).ToArray());
         Open();
         ClickDownloadAndWait();
         Assert.Equal(new string('e', 3000), File.ReadAllText(Path.Combine(dir, "FireFightingExam.exe")));
-        Assert.Equal(new[] { "/exam/FireFightingExam.zip bytes=100-" },
+        Assert.Equal(new[] { $"/exam/FireFightingExam.zip bytes={kept}-" },
             Server.Requests.Where(r => r.EndsWith("-")).ToArray());
     }
 
