@@ -365,6 +365,12 @@ public partial class Form1 : Form
                             throw new Exception($"服务器返回错误代码: {response.StatusCode}");
                         }
 
+                        // 服务器未按范围返回时，从头重新写入文件
+                        if (response.StatusCode != HttpStatusCode.PartialContent)
+                        {
+                            existingFileSize = 0;
+                        }
+
                         // 获取文件的总大小
                         long? contentLength = response.Content.Headers.ContentLength;
                         if (contentLength.HasValue)
@@ -379,7 +385,8 @@ public partial class Form1 : Form
                         // 开始下载并保存文件
                         using (var stream = response.Content.ReadAsStreamAsync().Result)
                         {
-                            using (var fileStream = new FileStream(destinationFilePath, FileMode.Append,
+                            using (var fileStream = new FileStream(destinationFilePath,
+                                       existingFileSize > 0 ? FileMode.Append : FileMode.Create,
                                        FileAccess.Write, FileShare.None))
                             {
                                 byte[] buffer = new byte[BufferSize];

@@ -1,6 +1,6 @@
 // Stand-in for the download server http://download.example/exam/, which cannot be reached here.
 // It serves the files below a folder over HTTP as the proxy that http_proxy names (http_proxy=http://127.0.0.1:PORT),
-// honours "Range: bytes=N-" (206, or 416 past the end) and answers 404 for what it lacks.
+// honours "Range: bytes=N-" (206, or 416 past the end, unless HonoursRange is off) and answers 404 for what it lacks.
 // Started alone: DownloadServer.exe PORT VERSION EXAM_FOLDER writes exam/varsion.txt and packs
 // exam/FireFightingExam.zip from EXAM_FOLDER (the stand-in exam program) with a Version.txt beside it.
 namespace DownloadServer;
@@ -19,6 +19,9 @@ public class FileServer
 
     /// <summary>Each request as "path range", in the order they came.</summary>
     public readonly List<string> Requests = new List<string>();
+
+    /// <summary>False: answers a Range request with the whole file (200), as some servers do.</summary>
+    public bool HonoursRange = true;
 
     public FileServer(int port, string root)
     {
@@ -65,7 +68,7 @@ public class FileServer
 
             byte[] data = File.ReadAllBytes(file);
             long start = 0;
-            if (range != null && range.StartsWith("bytes="))
+            if (range != null && range.StartsWith("bytes=") && HonoursRange)
             {
                 start = long.Parse(range.Substring(6).Split('-')[0]);
                 if (start >= data.Length)

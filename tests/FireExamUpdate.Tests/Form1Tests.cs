@@ -34,6 +34,7 @@ public sealed class Form1Tests : IDisposable
         Directory.CreateDirectory(dir);
         Registry.CurrentUser.DeleteSubKeyTree(KeyPath, false);
         lock (Server.Requests) Server.Requests.Clear();
+        Server.HonoursRange = true;
         Control.CheckForIllegalCrossThreadCalls = true; // as under a debugger on Windows
     }
 
@@ -205,12 +206,14 @@ public sealed class Form1Tests : IDisposable
     }
 
     [Theory]
-    [InlineData(100)] // continued from byte 100
-    [InlineData(-1)] // the whole package, left by a run whose extraction failed: 416, extracted as it is
-    public void APackageLeftOnDiskIsResumedWithARangeRequest(int kept)
+    [InlineData(100, true)] // continued from byte 100
+    [InlineData(-1, true)] // the whole package, left by a run whose extraction failed: 416, extracted as it is
+    [InlineData(100, false)] // the server sends the whole package: written anew
+    public void APackageLeftOnDiskIsResumedWithARangeRequest(int kept, bool honoursRange)
     {
         byte[] package = Serve("1.0.1", "FireFightingExam.exe", new string('e', 3000), "Exam/", "", "Exam/q.txt", "q");
         kept = kept < 0 ? package.Length : kept;
+        Server.HonoursRange = honoursRange;
         Register(dir, "1.0.0");
         File.WriteAllBytes(Path.Combine(dir, "FireFightingExam_1.0.1.zip"), package.Take(kept).ToArray());
         Open();
