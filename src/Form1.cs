@@ -563,6 +563,7 @@ public partial class Form1 : Form
                 }
                 else //如果是文件
                 {
+                    Directory.CreateDirectory(Path.GetDirectoryName(fileName)); // 条目所在的文件夹可能没有单独的条目
                     fs = File.Create(fileName); //创建指定文件  
                     int size = 10485760;
                     byte[] data = new byte[size]; //指定读写数据的大小  
@@ -583,7 +584,7 @@ public partial class Form1 : Form
                             {
                                 DownLoadSizeText.Text = "解压资源中......" + string.Format("{0:P}", percentage);
                                 DownLoadBar.Value = (int)(percentage * 100);
-                                unPro += data.Length;
+                                unPro += size;
                             }
 
                             Console.WriteLine("解压资源: " + (int)(percentage * 100));
