@@ -25,7 +25,7 @@ public partial class Form1 : Form
     [DllImport("user32.dll")]
     public static extern bool SendMessage(IntPtr hwnd, int wMsg, int wParam, int lParam);
 
-    private const int VM_NCLBUTTONDOWN = 0xA1;
+    private const int WM_NCLBUTTONDOWN = 0xA1;
     private const int HTCAPTION = 0x0002;
 
     //窗体加载
@@ -697,7 +697,7 @@ public partial class Form1 : Form
     {
         //调用移动无窗体控件函数     
         ReleaseCapture();
-        SendMessage(this.Handle, VM_NCLBUTTONDOWN, HTCAPTION, 0);
+        SendMessage(this.Handle, WM_NCLBUTTONDOWN, HTCAPTION, 0);
     }
 
     private bool isFold = true;
