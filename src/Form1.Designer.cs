@@ -251,7 +251,7 @@ namespace FireExamUpdate
             this.BtnDownLoad.Size = new System.Drawing.Size(174, 53);
             this.BtnDownLoad.TabIndex = 13;
             this.BtnDownLoad.TabStop = false;
-            this.BtnDownLoad.Click += new System.EventHandler(this.pictureBox2_Click);
+            this.BtnDownLoad.Click += new System.EventHandler(this.BtnDownLoad_Click);
             //
             // Logo1
             //

@@ -735,7 +735,7 @@ public partial class Form1 : Form
         System.Windows.Forms.Application.Exit();
     }
 
-    private void pictureBox2_Click(object sender, EventArgs e)
+    private void BtnDownLoad_Click(object sender, EventArgs e)
     {
         if (isComplete)
             this.OnComplete();
