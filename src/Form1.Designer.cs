@@ -16,7 +16,7 @@ namespace FireExamUpdate
         private System.Windows.Forms.Label DownTipsText;
         private System.Windows.Forms.PictureBox BtnChangeFile;
         private System.Windows.Forms.Label TipsText;
-        private System.Windows.Forms.PictureBox BtnMax;
+        private System.Windows.Forms.PictureBox BtnClose;
         private System.Windows.Forms.PictureBox BtnMin;
         private System.Windows.Forms.PictureBox SelectFileArrow;
         private System.Windows.Forms.PictureBox Logo2;
@@ -55,7 +55,7 @@ namespace FireExamUpdate
             this.BtnDownLoad = new System.Windows.Forms.PictureBox();
             this.Logo1 = new System.Windows.Forms.PictureBox();
             this.panel1 = new System.Windows.Forms.Panel();
-            this.BtnMax = new System.Windows.Forms.PictureBox();
+            this.BtnClose = new System.Windows.Forms.PictureBox();
             this.BtnMin = new System.Windows.Forms.PictureBox();
             this.SystemTitle = new System.Windows.Forms.Label();
             this.NeedSizeText = new System.Windows.Forms.Label();
@@ -65,7 +65,7 @@ namespace FireExamUpdate
             ((System.ComponentModel.ISupportInitialize) (this.BtnDownLoad)).BeginInit();
             ((System.ComponentModel.ISupportInitialize) (this.Logo1)).BeginInit();
             this.panel1.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize) (this.BtnMax)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize) (this.BtnClose)).BeginInit();
             ((System.ComponentModel.ISupportInitialize) (this.BtnMin)).BeginInit();
             this.SuspendLayout();
             //
@@ -274,7 +274,7 @@ namespace FireExamUpdate
             this.panel1.BackColor = System.Drawing.Color.DimGray;
             this.panel1.BackgroundImage = global::FireExamUpdate.Properties.Resources.图层_5_2x;
             this.panel1.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
-            this.panel1.Controls.Add(this.BtnMax);
+            this.panel1.Controls.Add(this.BtnClose);
             this.panel1.Controls.Add(this.BtnMin);
             this.panel1.Controls.Add(this.SystemTitle);
             this.panel1.Location = new System.Drawing.Point(0, 0);
@@ -283,15 +283,15 @@ namespace FireExamUpdate
             this.panel1.TabIndex = 9;
             this.panel1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.panel1_MouseDown);
             //
-            // BtnMax
+            // BtnClose
             //
-            this.BtnMax.BackColor = System.Drawing.Color.Transparent;
-            this.BtnMax.Location = new System.Drawing.Point(448, 12);
-            this.BtnMax.Name = "BtnMax";
-            this.BtnMax.Size = new System.Drawing.Size(58, 27);
-            this.BtnMax.TabIndex = 2;
-            this.BtnMax.TabStop = false;
-            this.BtnMax.Click += new System.EventHandler(this.BtnMax_Click);
+            this.BtnClose.BackColor = System.Drawing.Color.Transparent;
+            this.BtnClose.Location = new System.Drawing.Point(448, 12);
+            this.BtnClose.Name = "BtnClose";
+            this.BtnClose.Size = new System.Drawing.Size(58, 27);
+            this.BtnClose.TabIndex = 2;
+            this.BtnClose.TabStop = false;
+            this.BtnClose.Click += new System.EventHandler(this.BtnClose_Click);
             //
             // BtnMin
             //
@@ -375,7 +375,7 @@ namespace FireExamUpdate
             ((System.ComponentModel.ISupportInitialize) (this.Logo1)).EndInit();
             this.panel1.ResumeLayout(false);
             this.panel1.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize) (this.BtnMax)).EndInit();
+            ((System.ComponentModel.ISupportInitialize) (this.BtnClose)).EndInit();
             ((System.ComponentModel.ISupportInitialize) (this.BtnMin)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();

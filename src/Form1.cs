@@ -756,7 +756,7 @@ public partial class Form1 : Form
         this.WindowState = FormWindowState.Minimized;
     }
 
-    private void BtnMax_Click(object sender, EventArgs e)
+    private void BtnClose_Click(object sender, EventArgs e)
     {
         // 关闭窗口并退出应用程序
         System.Windows.Forms.Application.Exit();

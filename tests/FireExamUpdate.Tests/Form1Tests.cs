@@ -143,13 +143,13 @@ public sealed class Form1Tests : IDisposable
     }
 
     [Fact]
-    public void BtnMinMinimisesAndBtnMaxClosesTheWindow()
+    public void BtnMinMinimisesAndBtnCloseClosesTheWindow()
     {
         Serve("1.0.1", "a.txt", "a");
         Open();
         Click("BtnMin");
         Until(() => form.WindowState == FormWindowState.Minimized, "not minimised");
-        Click("BtnMax");
+        Click("BtnClose");
         Application.DoEvents();
         Assert.False(form.Visible);
     }
