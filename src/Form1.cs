@@ -196,9 +196,9 @@ public partial class Form1 : Form
         System.Net.HttpWebRequest req = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(url);
         System.Net.HttpWebResponse res = (System.Net.HttpWebResponse)req.GetResponse();
         StreamReader sr = new StreamReader(res.GetResponseStream(), System.Text.Encoding.UTF8);
-        string json = sr.ReadToEnd();
+        string version = sr.ReadToEnd();
         sr.Close();
-        return json;
+        return version;
     }
     /// <summary>
     /// //删除旧文件
