@@ -481,7 +481,7 @@ public partial class Form1 : Form
             so = new System.IO.FileStream(filename, System.IO.FileMode.Create);
             long totalDownloadedByte = 0;
             byte[] by = new byte[1024];
-            int osize = st.Read(by, 0, (int)by.Length);
+            int osize = st.Read(by, 0, by.Length);
             while (osize > 0)
             {
                 totalDownloadedByte = osize + totalDownloadedByte;
@@ -491,7 +491,7 @@ public partial class Form1 : Form
                     prog.Value = (int)totalDownloadedByte;
                 }
 
-                osize = st.Read(by, 0, (int)by.Length);
+                osize = st.Read(by, 0, by.Length);
                 percent = (float)totalDownloadedByte / (float)totalBytes * 100;
                 label2.Text = GetSize(totalDownloadedByte) + "/" + GetSize(totalBytes) + "(" + percent.ToString("F2") +
                               "%)";
@@ -569,7 +569,7 @@ public partial class Form1 : Form
                     byte[] data = new byte[size]; //指定读写数据的大小  
                     while (true)
                     {
-                        size = zipEntryStream.Read(data, 0, (int)data.Length); //读取数据  
+                        size = zipEntryStream.Read(data, 0, data.Length); //读取数据  
                         if (size > 0)
                         {
                             fs.Write(data, 0, size); //将读取到的数据写入生成的文件  
@@ -810,7 +810,6 @@ public partial class Form1 : Form
             outS = "KB";
         }
 
-        string size2 = size.ToString("0.00");
-        return size2 + outS;
+        return size.ToString("0.00") + outS;
     }
 }
